@@ -50,7 +50,7 @@ namespace NationalInstruments.WIF.Extensions.Console {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Automatically Refreash {Automatically Refreash} for Auto Refresh Checkbox Text.
+        ///   Looks up a localized string similar to Automatically Refresh {Automatically Refresh} for Auto Refresh Checkbox Text.
         /// </summary>
         public static string AutoRefreshCheckboxText {
             get {
@@ -122,7 +122,7 @@ namespace NationalInstruments.WIF.Extensions.Console {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to The history size must be between 1024 and 4194304 character length. for a Range Violation Exception.
+        ///   Looks up a localized string similar to The history size must be between 1024 and 2097152 characters. for a Range Violation Exception.
         /// </summary>
         public static string RangeViolationException {
             get {
