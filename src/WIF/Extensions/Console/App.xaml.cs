@@ -28,7 +28,8 @@ namespace NationalInstruments.WIF.Extensions.Console
         }
 
         private void Application_Startup(object sender, StartupEventArgs e)
-        {           
+        {
+            this.RootVisual = new ConsolePage();
         }
 
         private void Application_Exit(object sender, EventArgs e)
