@@ -15,7 +15,7 @@ Console.WriteLine($"Listening on http://localhost:{port}/ and serving {Path.GetF
 
 new Thread(() =>
 {
-    string? line;
+    string line;
     while ((line = Console.ReadLine()) != null)
     {
         lock (console)
@@ -27,7 +27,7 @@ while (true)
 {
     HttpListenerContext context = listener.GetContext();
     HttpListenerResponse response = context.Response;
-    string path = context.Request.Url!.AbsolutePath;
+    string path = context.Request.Url.AbsolutePath;
     byte[] body;
     if (path == "/rtexecsvc/Console")
     {
