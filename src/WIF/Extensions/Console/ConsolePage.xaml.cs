@@ -34,6 +34,11 @@ namespace NationalInstruments.WIF.Extensions.Console
         /// response, so the next request asks only for newer output.
         /// </summary>
         private uint _pos;
+        /// <summary>
+        /// True while a request is out. No other request goes out until its reply has set _pos,
+        /// so the same output is never asked for twice.
+        /// </summary>
+        private volatile bool _requestPending;
         private DispatcherTimer _timer = new DispatcherTimer();
         private NIAuthenticator _authClient = NIAuthenticator.Instance;
         private Cookie _shellCookie;
@@ -118,6 +123,9 @@ namespace NationalInstruments.WIF.Extensions.Console
         {
             // A failure to build or send the request is ignored here and does not stop
             // auto-refresh.
+            if (_requestPending)
+                return;
+            _requestPending = true;
             try
             {
                 WebRequest req = _authClient.CreateWebRequest(new Uri(App.HttpScheme + App.ServerIP + "/" + Services.ServiceName + "/" +
@@ -128,6 +136,7 @@ namespace NationalInstruments.WIF.Extensions.Console
             }
             catch(Exception)
             {
+                _requestPending = false;
             }
         }
 
@@ -202,11 +211,12 @@ namespace NationalInstruments.WIF.Extensions.Console
             }
             finally
             {
-                // The response and its stream are closed on every path.
+                // The response and its stream are closed, and the next request let out, on every path.
                 if (resp != null)
                     resp.Close();
                 if (strm != null)
                     strm.Close();
+                _requestPending = false;
             }
         }
     }
