@@ -48,8 +48,8 @@ namespace NationalInstruments.WIF.Extensions.Console
             InitializeComponent();
             // Requests go back to the same host, port and scheme that the application was served
             // from.
-            App.ServerIP = new Uri(Application.Current.Host.Source.AbsoluteUri).GetComponents(UriComponents.HostAndPort, UriFormat.UriEscaped);
-            App.HttpScheme = new Uri(Application.Current.Host.Source.AbsoluteUri).GetComponents(UriComponents.Scheme, UriFormat.UriEscaped) + "://";
+            App.ServerIP = Application.Current.Host.Source.GetComponents(UriComponents.HostAndPort, UriFormat.UriEscaped);
+            App.HttpScheme = Application.Current.Host.Source.GetComponents(UriComponents.Scheme, UriFormat.UriEscaped) + "://";
 
             _authClient.PermissionsChanged += AuthPermissionsChanged;
 
@@ -153,7 +153,7 @@ namespace NationalInstruments.WIF.Extensions.Console
 
                 // The body holds the new position as a decimal on its first line, followed by the
                 // output text.
-                if ((int)resp.StatusCode == (int)HttpStatusCode.OK)
+                if (resp.StatusCode == HttpStatusCode.OK)
                 {
                     strm = resp.GetResponseStream();
                     StreamReader streamReader = new StreamReader(strm);
