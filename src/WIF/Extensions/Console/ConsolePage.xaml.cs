@@ -121,11 +121,11 @@ namespace NationalInstruments.WIF.Extensions.Console
 
         private void GetMoreConsoleOutput()
         {
-            // A failure to build or send the request is ignored here and does not stop
-            // auto-refresh.
             if (_requestPending)
                 return;
             _requestPending = true;
+            // A failure to build or send the request is ignored here and does not stop
+            // auto-refresh.
             try
             {
                 WebRequest req = _authClient.CreateWebRequest(new Uri(App.HttpScheme + App.ServerIP + "/" + Services.ServiceName + "/" +
@@ -164,11 +164,7 @@ namespace NationalInstruments.WIF.Extensions.Console
 
                     Dispatcher.BeginInvoke(() =>
                     {
-                        // Keeps at most HistoryLength characters, dropping the oldest first. With
-                        // 60000 shown, 10000 new and a limit of 65536, the excess is 4464, which
-                        // is cut from the shown text. With 1000 shown and 70000 new, the excess is
-                        // 5464, so the shown text is cleared and the first 4464 new characters are
-                        // dropped.
+                        // Keeps at most HistoryLength characters, dropping the oldest first.
                         UInt32 outputLength = (UInt32)(_consoleOutput.Text.Length + consoleOutputString.Length);
                         if (outputLength > _history.HistoryLength)
                         {
